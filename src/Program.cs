@@ -5,6 +5,32 @@ namespace rpcbuild
 {
     class Program
     {
+        public static int Main(string[] args)
+        {
+            if (args.Length < 2)
+            {
+                Console.Error.WriteLine("usage: rpcbuild <folder> <name>...");
+                return 1;
+            }
+            string folder = args[0].TrimEnd(Path.DirectorySeparatorChar);
+            try
+            {
+                for (int i = 1; i < args.Length; i++)
+                {
+                    if (args[i].EndsWith(Path.DirectorySeparatorChar))
+                        getDirectory(folder, args[i]);
+                    else
+                        getFileName(folder + Path.DirectorySeparatorChar, args[i]);
+                }
+            }
+            catch (DirectoryNotFoundException e)
+            {
+                Console.Error.WriteLine(e.Message);
+                return 1;
+            }
+            return 0;
+        }
+
         /// <summary>
         /// Expects path to end with a separator, because name is compared against path plus file
         /// name.
@@ -36,7 +62,7 @@ namespace rpcbuild
                 // the remaining sibling folders.
                 foreach (DirectoryInfo subdir in dirs)
                 {
-                    getFileName(path + subdir.Name + @"\", name);
+                    getFileName(path + subdir.Name + Path.DirectorySeparatorChar, name);
                 }
                 return;
             }
@@ -58,20 +84,20 @@ namespace rpcbuild
                 FileInfo[] files = dir.GetFiles();
 
                 // Subfolders of a matched folder are not searched.
-                if (path + @"\" == name)
+                if (path + Path.DirectorySeparatorChar == name)
                 {
                     foreach (FileInfo file in files)
                         {
                             // The relative path is just the file name, e.g. C:\a with x.txt gives
                             // x.txt.
-                            Console.WriteLine(path + @"\" + file.Name + "<file path=" + Path.GetRelativePath(path, path + @"\" + file.Name) + "> ");
+                            Console.WriteLine(path + Path.DirectorySeparatorChar + file.Name + "<file path=" + Path.GetRelativePath(path, path + Path.DirectorySeparatorChar + file.Name) + "> ");
                         }
                 }
                 else
                 {
                     foreach (DirectoryInfo subdir in dirs)
                     {
-                        getDirectory(path + @"\" + subdir.Name, name);
+                        getDirectory(path + Path.DirectorySeparatorChar + subdir.Name, name);
                     }
                     return;
                 }
